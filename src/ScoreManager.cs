@@ -21,6 +21,12 @@ public class ScoreManager : MonoBehaviour
 
     void Start()
     {
+        // The no-ads button buys through the store, so it is started here too.
+        if (!SoomlaStore.Initialized)
+        {
+            SoomlaStore.Initialize(new IStore());
+        }
+
         // Only a fully watched rewarded ad pays 50 units; the button is then disabled so the
         // reward is paid once per panel.
         HZIncentivizedAd.AdDisplayListener listener = delegate (string adState, string adTag)
