@@ -10,11 +10,65 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     static readonly Color Equipped = new Color(0, 1, 0);
 
-    static void Main()
+    public static void Main()
+    {
+        Setup();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
+        Engine.Frame();
+        Engine.Frame();
+
+        string line;
+        while (!Engine.quit && (line = Console.ReadLine()) != null)
+        {
+            Do(line);
+        }
+    }
+
+    /// <summary>
+    /// Carries out one typed line.
+    /// </summary>
+    public static void Do(string line)
+    {
+        string[] words = line.Trim().Split(' ', 2);
+        string arg = words.Length > 1 ? words[1] : "";
+        switch (words[0])
+        {
+            case "tap": Engine.Tap(); Engine.Frame(); break;
+            case "back": Engine.Back(); Engine.Frame(); break;
+            case "wait":
+                for (int i = 0; i < int.Parse(arg) && !Engine.quit; i++) Engine.Frame();
+                break;
+            case "press":
+                Press(Engine.Objects.Where(go => go.name == arg && go.activeInHierarchy).Select(go => go.GetComponent<Button>()), arg);
+                break;
+            case "item":
+                Press(Engine.Objects.Where(go => go.activeInHierarchy && go.GetComponent<ItemObject>()?.item?.ItemId == arg).Select(go => go.GetComponent<Button>()), arg);
+                break;
+            case "land":
+                Engine.Frame(() =>
+                {
+                    Player player = UnityEngine.Object.FindObjectOfType<Player>();
+                    player.transform.position = player.mainMover.transform.position;
+                    player.mainMover.rectangleParent.gameObject.SendMessage("OnTriggerEnter2D", player.GetComponent<Collider2D>());
+                });
+                break;
+            case "hit":
+                Engine.Frame(() => UnityEngine.Object.FindObjectOfType<CollisionCollider>().gameObject.SendMessage("OnCollisionEnter2D", new Collision2D()));
+                break;
+            case "show": Show(); break;
+            case "": break;
+            default: Console.WriteLine("unknown line: " + line); break;
+        }
+    }
+
+    /// <summary>
+    /// Registers the resources and the scenes.
+    /// </summary>
+    public static void Setup()
     {
         var smoke = new GameObject("Smoke") { tag = "Smoke" };
         smoke.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Smoke" };
@@ -26,44 +80,6 @@ static class Program
         Engine.AddScene("Menu", Menu);
         Engine.AddScene("Game", Game);
         Engine.AddScene("Shop", Shop);
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
-        Engine.Frame();
-        Engine.Frame();
-
-        string line;
-        while (!Engine.quit && (line = Console.ReadLine()) != null)
-        {
-            string[] words = line.Trim().Split(' ', 2);
-            string arg = words.Length > 1 ? words[1] : "";
-            switch (words[0])
-            {
-                case "tap": Engine.Tap(); Engine.Frame(); break;
-                case "back": Engine.Back(); Engine.Frame(); break;
-                case "wait":
-                    for (int i = 0; i < int.Parse(arg) && !Engine.quit; i++) Engine.Frame();
-                    break;
-                case "press":
-                    Press(Engine.Objects.Where(go => go.name == arg && go.activeInHierarchy).Select(go => go.GetComponent<Button>()), arg);
-                    break;
-                case "item":
-                    Press(Engine.Objects.Where(go => go.activeInHierarchy && go.GetComponent<ItemObject>()?.item?.ItemId == arg).Select(go => go.GetComponent<Button>()), arg);
-                    break;
-                case "land":
-                    Engine.Frame(() =>
-                    {
-                        Player player = UnityEngine.Object.FindObjectOfType<Player>();
-                        player.transform.position = player.mainMover.transform.position;
-                        player.mainMover.rectangleParent.gameObject.SendMessage("OnTriggerEnter2D", player.GetComponent<Collider2D>());
-                    });
-                    break;
-                case "hit":
-                    Engine.Frame(() => UnityEngine.Object.FindObjectOfType<CollisionCollider>().gameObject.SendMessage("OnCollisionEnter2D", new Collision2D()));
-                    break;
-                case "show": Show(); break;
-                case "": break;
-                default: Console.WriteLine("unknown line: " + line); break;
-            }
-        }
     }
 
     static void Press(System.Collections.Generic.IEnumerable<Button> buttons, string name)
