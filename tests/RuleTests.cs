@@ -99,6 +99,33 @@ public class RuleTests
     }
 
     [Fact]
+    public void MoverShowsTheNextAboveReArmedAndMovingAndStops()
+    {
+        Capture(() =>
+        {
+            var movers = new RectangleMover[2];
+            for (int i = 0; i < 2; i++)
+            {
+                movers[i] = new GameObject("Mover").AddComponent<RectangleMover>();
+                movers[i].rectangleParent = new GameObject("Rectangle").AddComponent<Rectangle>();
+                movers[i].rectangleChild = new GameObject("Block").AddComponent<Rectangle>();
+                movers[i].rectangleParent.isJumpAvailable = movers[i].rectangleChild.isJumpAvailable = false;
+            }
+            movers[0].next = movers[1].gameObject;
+            movers[1].StopMoving();
+            movers[1].gameObject.SetActive(false);
+            Assert.Same(movers[1].gameObject, movers[0].ShowNext());
+            Assert.Equal(movers[0].spacing, movers[1].transform.position.y);
+            Assert.True(movers[1].rectangleParent.isJumpAvailable && movers[1].rectangleChild.isJumpAvailable);
+            Assert.True(movers[1].gameObject.activeSelf);
+            movers[0].StopMoving();
+            Engine.Frame();
+            Assert.Equal(0, movers[0].transform.position.x);
+            Assert.NotEqual(0, movers[1].transform.position.x);
+        });
+    }
+
+    [Fact]
     public void ShopMarketPurchaseOfNoAdsHidesTheBannerOnce()
     {
         string output = Capture(() =>
