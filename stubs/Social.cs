@@ -12,8 +12,7 @@ namespace UnityEngine
 
         public void Authenticate(Action<bool> callback)
         {
-            var signIn = new Coroutine { routine = SignIn(callback) };
-            if (Engine.Step(signIn)) Engine.coroutines.Add(signIn);
+            Engine.StartCoroutine(null, SignIn(callback));
         }
 
         System.Collections.IEnumerator SignIn(Action<bool> callback)
