@@ -163,8 +163,8 @@ public class MainMenuManager : MonoBehaviour {
 	}
 
 	private void SetPlayerPrefs (string configName) {
-		// A missing key counts as 1 here, so the first toggle of an unset key writes 0.
-		if (PlayerPrefs.GetInt(configName, 1) == 1) {
+		// A missing key counts as its default here: shadows off, smoke and music on.
+		if (PlayerPrefs.GetInt(configName, configName == GameConfig.ConfigStrings.ShadowsEnabled ? 0 : 1) == 1) {
 			PlayerPrefs.SetInt(configName, 0);
 		} else {
 			PlayerPrefs.SetInt(configName, 1);
@@ -174,16 +174,18 @@ public class MainMenuManager : MonoBehaviour {
 	}
 
 	public void UpdateText() {
-		// Each call with smoke on adds a Smoke prefab under the skin. The off branch finds those
-		// objects only by the "Smoke" tag.
+		// With smoke on, a Smoke prefab is added under the skin unless one is already there. Both
+		// branches find those objects only by the "Smoke" tag.
 		if (PlayerPrefs.GetInt(GameConfig.ConfigStrings.SmokeEnabled, 1) == 1) {
 			smokeButton.text = "SMOKE\nON";
-			GameObject smoke = Resources.Load<GameObject> ("Prefabs/Smoke");
-			GameObject smokeObject = Instantiate(smoke);
+			if (GameObject.FindGameObjectsWithTag ("Smoke").Length == 0) {
+				GameObject smoke = Resources.Load<GameObject> ("Prefabs/Smoke");
+				GameObject smokeObject = Instantiate(smoke);
 
-			smokeObject.transform.parent = playerSkin.GetComponent<Transform>();
-			smokeObject.transform.localPosition = Vector3.zero;
-			smokeObject.transform.localRotation = Quaternion.identity;
+				smokeObject.transform.parent = playerSkin.GetComponent<Transform>();
+				smokeObject.transform.localPosition = Vector3.zero;
+				smokeObject.transform.localRotation = Quaternion.identity;
+			}
 		} else {
 			smokeButton.text = "SMOKE\nOFF";
 			GameObject[] smokes = GameObject.FindGameObjectsWithTag ("Smoke");

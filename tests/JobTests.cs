@@ -27,7 +27,7 @@ public class JobTests
     public void SettingsSwitchAndAreSaved()
     {
         string data = Data();
-        string output = Run(Menu + "press Smoke;press Shadows;press Shadows;press Music;wait 1;show;press Play;wait 2;tap;show", data);
+        string output = Run(Menu + "press Smoke;press Shadows;press Music;wait 1;show;press Play;wait 2;tap;show", data);
         string[] shows = Shows(output);
         Assert.Contains("\"SMOKE OFF\"", shows[0]);
         Assert.DoesNotContain("Smoke(Clone)", output.Split("SMOKE OFF")[1]);
@@ -41,7 +41,7 @@ public class JobTests
         Assert.Contains("\"SMOKE OFF\"", shows[0]);
         Assert.Contains("\"SHADOWS ON\"", shows[0]);
         Assert.Contains("\"MUSIC OFF\"", shows[0]);
-        Assert.Contains("Smoke(Clone)", shows[1]);
+        Assert.Equal(1, Count(shows[1], "Smoke(Clone)"));
         Assert.Contains("quality 0, shadows None", shows[1]);
         Assert.Contains("AudioSource.Play Player", shows[1]);
     }
