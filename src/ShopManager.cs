@@ -83,10 +83,12 @@ public class ShopManager : MonoBehaviour
         UpdateUI();
         CheckItemsAvailability();
 
-        // Assumes the equipped id already has a grid item; if the grid was not built yet, the
-        // dictionary lookup throws.
+        // A grid that is built later from the init event is marked there instead.
         string currentEquipped = Utilities.GetCurrentEquipped();
-        EquipItem(currentEquipped);
+        if (itemsObjects.ContainsKey(currentEquipped))
+        {
+            EquipItem(currentEquipped);
+        }
     }
 
     void EquipItem(string itemId)
@@ -150,6 +152,8 @@ public class ShopManager : MonoBehaviour
     public void onSoomlaStoreInitialized()
     {
         Initialize();
+        CheckItemsAvailability();
+        EquipItem(Utilities.GetCurrentEquipped());
     }
 
     private void CheckItemsAvailability()
