@@ -87,7 +87,7 @@ public class SceneManager : MonoBehaviour
         long currentTime = (long)(Time.time * 1000);
         // A first press, or one more than 2000 ms after the last, only shows the toast; a second
         // press inside the window quits.
-        if ((currentTime - backPressedTime) > 2000)
+        if (backPressedTime == 0 || (currentTime - backPressedTime) > 2000)
         {
             backPressedTime = currentTime;
             StartCoroutine(ShowMessage(1f));
