@@ -88,9 +88,11 @@ public class BackgroundManager : MonoBehaviour {
 			reset = false;
 		} else if ((quad1.transform.position.y + backgroundHeight/2) < Camera.main.transform.position.y) {
 			quad1.transform.position = new Vector3 (0, quad1.transform.position.y + backgroundHeight, quad1.transform.position.z);
+			Destroy (quad1.GetComponent<MeshRenderer> ().material.mainTexture);
 			quad1.GetComponent<MeshRenderer> ().material.mainTexture = GenerateTexture (true);
 		} else if ((quad2.transform.position.y + backgroundHeight/2) < Camera.main.transform.position.y) {
 			quad2.transform.position = new Vector3 (0, quad2.transform.position.y + backgroundHeight, quad2.transform.position.z);
+			Destroy (quad2.GetComponent<MeshRenderer> ().material.mainTexture);
 			quad2.GetComponent<MeshRenderer> ().material.mainTexture = GenerateTexture (true);
 		}
 	}
