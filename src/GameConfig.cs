@@ -85,7 +85,7 @@ static public class GameConfig
 		public const string Mediocrity = "YOUR_ACHIEVEMENT_ID_MEDIOCRITY";
 		public const string MoneySaver = "YOUR_ACHIEVEMENT_ID_MONEY_SAVER";
 		public const string WellHeeled = "YOUR_ACHIEVEMENT_ID_WELL_HEELED";
-		public const string Begginer = "YOUR_ACHIEVEMENT_ID_BEGINNER";
+		public const string Beginner = "YOUR_ACHIEVEMENT_ID_BEGINNER";
 		public const string Apprentice = "YOUR_ACHIEVEMENT_ID_APPRENTICE";
 		public const string Collector = "YOUR_ACHIEVEMENT_ID_COLLECTOR";
 		public const string Hoarder = "YOUR_ACHIEVEMENT_ID_HOARDER";

@@ -64,7 +64,7 @@ public class ScoreManager : MonoBehaviour
             // total.
             StoreInventory.RefreshLocalInventory();
             SocialManager.instance.CheckMoneyAchievements((int)StoreInventory.GetItemBalance("currency_muffin"));
-            SocialManager.instance.FlushAchievemnts();
+            SocialManager.instance.FlushAchievements();
             if (!Utilities.IsPremiumUser())
             {
                 LoadAds();
@@ -198,7 +198,7 @@ public class ScoreManager : MonoBehaviour
         }
     }
 
-    void DecraseSpeed(float delta)
+    void DecreaseSpeed(float delta)
     {
         if (Time.timeScale - delta >= 1.0f)
         {
@@ -224,7 +224,7 @@ public class ScoreManager : MonoBehaviour
             if (counter > 0)
             {
                 counter--;
-                DecraseSpeed(delta);
+                DecreaseSpeed(delta);
             }
             else
             {

@@ -141,7 +141,7 @@ public class ShopManager : MonoBehaviour
         CheckItemsAvailability();
         UpdateUI();
         SocialManager.instance.CheckSkinAchievements(Utilities.GetBoughtSkinsCount());
-        SocialManager.instance.FlushAchievemnts();
+        SocialManager.instance.FlushAchievements();
     }
 
     private void UpdateUI()

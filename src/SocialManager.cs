@@ -20,7 +20,7 @@ public class SocialManager
     public bool authenticated;
     public bool isProcessing;
 
-    // Reached achievements wait here until FlushAchievemnts reports them.
+    // Reached achievements wait here until FlushAchievements reports them.
     private List<string> pendingAchievements = new List<string>();
 
     private static readonly int[] scoreThresholds = { 1, 10, 25, 50, 100, 200, 500 };
@@ -36,7 +36,7 @@ public class SocialManager
 
     private static readonly int[] skinThresholds = { 1, 5, 10, 15, 22 };
     private static readonly string[] skinAchievements = {
-        GameConfig.Achievements.Begginer, GameConfig.Achievements.Apprentice, GameConfig.Achievements.Collector,
+        GameConfig.Achievements.Beginner, GameConfig.Achievements.Apprentice, GameConfig.Achievements.Collector,
         GameConfig.Achievements.Hoarder, GameConfig.Achievements.HeroOfJumper };
 
     private SocialManager()
@@ -107,7 +107,7 @@ public class SocialManager
     /// <summary>
     /// Reports the queue when signed in; the queue is emptied either way.
     /// </summary>
-    public void FlushAchievemnts()
+    public void FlushAchievements()
     {
         if (authenticated)
         {

@@ -161,10 +161,10 @@ public class RuleTests
         {
             social.SignOut();
             social.CheckScoreAchievements(10);
-            social.FlushAchievemnts();
+            social.FlushAchievements();
             social.Authenticate();
             Engine.Frame();
-            social.FlushAchievemnts();
+            social.FlushAchievements();
         });
         Assert.True(social.authenticated);
         Assert.DoesNotContain("ReportProgress", signedOut);
@@ -174,7 +174,7 @@ public class RuleTests
             social.CheckScoreAchievements(25);
             social.CheckMoneyAchievements(499);
             social.CheckSkinAchievements(22);
-            social.FlushAchievemnts();
+            social.FlushAchievements();
         });
         string[] ids = reported.Split('\n').Where(l => l.StartsWith("Social.ReportProgress")).Select(l => l.Split(' ')[1]).ToArray();
         Assert.Equal(new[] { "FIRST_STEPS", "GETTIN_BETTER", "NOT_BAD", "A_PENNY_SAVED", "BEGINNER", "APPRENTICE", "COLLECTOR", "HOARDER", "HERO_OF_JUMPER" },
