@@ -198,7 +198,7 @@ public class ShopManager : MonoBehaviour
         List<VirtualGood> vg = StoreInfo.Goods;
         // Sorts goods by parsed price, cheapest first; market prices are formatted "0.00" so they
         // parse too.
-        vg.Sort(price);
+        vg.Sort(CompareByPrice);
      
         foreach (var v in vg)
         {
@@ -316,7 +316,7 @@ public class ShopManager : MonoBehaviour
         StoreEvents.OnMarketPurchase -= onMarketPurchase;
     }
 
-    private int price(VirtualGood c1, VirtualGood c2)
+    private int CompareByPrice(VirtualGood c1, VirtualGood c2)
     {
         // Never returns 0, so equal prices sort in no fixed order.
         return (double.Parse(GetPrice(c1)) < double.Parse(GetPrice(c2))) ? -1 : 1;
