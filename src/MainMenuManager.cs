@@ -126,7 +126,7 @@ public class MainMenuManager : MonoBehaviour {
     }
 
 	public void OnStar() {
-		Application.OpenURL("market://details?id=" + "com.melvetra.jumper");
+		Application.OpenURL("market://details?id=com.melvetra.jumper");
 	}
 
     public void OnSignIn()

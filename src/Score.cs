@@ -16,7 +16,7 @@ public class Score
 
     private void LoadData()
     {
-        highscore = PlayerPrefs.GetInt("jump_record", 0);
+        highscore = PlayerPrefs.GetInt(GameConfig.ConfigStrings.JumpRecord, 0);
     }
 
     public static Score instance
@@ -55,7 +55,7 @@ public class Score
         bool isNewRecord = GetHighscore() < score;
         if(isNewRecord)
         {
-            PlayerPrefs.SetInt("jump_record", score);
+            PlayerPrefs.SetInt(GameConfig.ConfigStrings.JumpRecord, score);
         }
         return isNewRecord;
     }

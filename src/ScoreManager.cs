@@ -33,11 +33,11 @@ public class ScoreManager : MonoBehaviour
         {
             if (adState.Equals("incentivized_result_complete"))
             {
-                StoreInventory.GiveItem("currency_muffin", 50);
+                StoreInventory.GiveItem(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID, 50);
                 rewardObject.GetComponentInChildren<Button>().interactable = false;
                 rewardedObject.SetActive(true);
                 StoreInventory.RefreshLocalInventory();
-                moneyText.text = "" + StoreInventory.GetItemBalance("currency_muffin");
+                moneyText.text = "" + StoreInventory.GetItemBalance(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID);
                 // Fetches the next rewarded ad so one is ready for the next game over.
                 HZIncentivizedAd.Fetch();
             }
@@ -58,12 +58,12 @@ public class ScoreManager : MonoBehaviour
         {
             GameConfig.GameStateManager.currentGameState = GameConfig.GameStateManager.GameState.Menu;
             // One currency unit is paid per point, before ShowGameOverPanel resets the score.
-            StoreInventory.GiveItem("currency_muffin", Score.instance.GetScore());
+            StoreInventory.GiveItem(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID, Score.instance.GetScore());
             SocialManager.instance.ReportScore(Score.instance.GetScore());
             // Inventory is refreshed before reading the balance so money achievements see the new
             // total.
             StoreInventory.RefreshLocalInventory();
-            SocialManager.instance.CheckMoneyAchievements((int)StoreInventory.GetItemBalance("currency_muffin"));
+            SocialManager.instance.CheckMoneyAchievements((int)StoreInventory.GetItemBalance(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID));
             SocialManager.instance.FlushAchievements();
             if (!Utilities.IsPremiumUser())
             {
@@ -127,7 +127,7 @@ public class ScoreManager : MonoBehaviour
             recordObject.SetActive(true);
         }
         AnimateObjects();
-        moneyText.text = "" + StoreInventory.GetItemBalance("currency_muffin");
+        moneyText.text = "" + StoreInventory.GetItemBalance(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID);
         // Reset comes after IsNewRecord, which needs the final score of the run.
         Score.instance.Reset();
     }

@@ -25,7 +25,7 @@ public class ShopManager : MonoBehaviour
     void Start()
     {
         // Shadows map to quality level Simple; off, the default, maps to Fastest.
-        if (PlayerPrefs.GetInt("config_shadows_enabled", 0) == 1)
+        if (PlayerPrefs.GetInt(GameConfig.ConfigStrings.ShadowsEnabled, 0) == 1)
         {
             QualitySettings.SetQualityLevel((int)QualityLevel.Simple);
         }
@@ -34,7 +34,7 @@ public class ShopManager : MonoBehaviour
             QualitySettings.SetQualityLevel((int)QualityLevel.Fastest);
         }
 
-        if (PlayerPrefs.GetInt("config_smoke_enabled", 1) == 1)
+        if (PlayerPrefs.GetInt(GameConfig.ConfigStrings.SmokeEnabled, 1) == 1)
         {
             // Smoke is parented to the object tagged Player, so one must exist in the scene when
             // the shop starts.
@@ -146,7 +146,7 @@ public class ShopManager : MonoBehaviour
 
     private void UpdateUI()
     {
-        moneyText.text = "" + StoreInventory.GetItemBalance("currency_muffin");
+        moneyText.text = "" + StoreInventory.GetItemBalance(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID);
     }
 
     public void onSoomlaStoreInitialized()
