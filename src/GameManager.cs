@@ -25,12 +25,10 @@ public class GameManager
 	public void LoadSettings () {
 		// A missing key reads as 0. Shadows then select quality level 0; enabled shadows select
 		// level 2.
-		int shadows = PlayerPrefs.GetInt(GameConfig.ConfigStrings.ShadowsEnabled) == 1 ? 1 : 0;
-		
-		QualitySettings.SetQualityLevel (shadows == 1 ? 2 : 0);
+		QualitySettings.SetQualityLevel (PlayerPrefs.GetInt(GameConfig.ConfigStrings.ShadowsEnabled) == 1 ? 2 : 0);
 
 		// Music counts as on when the key was never written.
-		this.musicEnabled = PlayerPrefs.GetInt (GameConfig.ConfigStrings.MusicEnabled, 1) == 1 ? true : false;
+		this.musicEnabled = PlayerPrefs.GetInt (GameConfig.ConfigStrings.MusicEnabled, 1) == 1;
 	}
 
 	public void ResumeGame () {

@@ -63,7 +63,7 @@ public class ScoreManager : MonoBehaviour
             // Inventory is refreshed before reading the balance so money achievements see the new
             // total.
             StoreInventory.RefreshLocalInventory();
-            SocialManager.instance.CheckMoneyAchievements((int)StoreInventory.GetItemBalance(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID));
+            SocialManager.instance.CheckMoneyAchievements(StoreInventory.GetItemBalance(IStore.GOLD_RHOMBUS_CURRENCY_ITEM_ID));
             SocialManager.instance.FlushAchievements();
             if (!Utilities.IsPremiumUser())
             {

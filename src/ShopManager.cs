@@ -99,7 +99,7 @@ public class ShopManager : MonoBehaviour
         equippedObject.GetComponentsInChildren<Image>()[4].color = equippedColor;
     }
 
-    public void onGoodEquipped(Soomla.Store.EquippableVG good)
+    public void onGoodEquipped(EquippableVG good)
     {
         // All bought items are reset to the unequipped color before the new one is marked, leaving
         // one marked.
@@ -164,8 +164,7 @@ public class ShopManager : MonoBehaviour
             List<string> items = new List<string>(itemsAffordability.Keys);
             foreach (var e in items)
             {
-                bool affordable = StoreInventory.CanAfford(e);
-                itemsAffordability[e] = affordable;
+                itemsAffordability[e] = StoreInventory.CanAfford(e);
                 bool isBought = CheckIsBought(e);
                 if ( isBought )
                 {
