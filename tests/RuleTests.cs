@@ -8,7 +8,7 @@ using Xunit;
 using static Host;
 
 /// <summary>
-/// The rules that the jobs rest on. In-process tests each set up the state they read.
+/// The rules that the scenarios rest on. In-process tests each set up the state they read.
 /// </summary>
 public class RuleTests
 {

@@ -4,9 +4,9 @@ using Xunit;
 using static Host;
 
 /// <summary>
-/// One test a job, each played from the start.
+/// One test a scenario of the game, each played from the start.
 /// </summary>
-public class JobTests
+public class ScenarioTests
 {
     [Fact]
     public void MenuOpens()
