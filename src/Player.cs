@@ -8,7 +8,7 @@ public class Player : MonoBehaviour {
 
 	public bool canJump = true;
 
-	private Rigidbody2D rigidbd;
+	private Rigidbody2D rigidBody;
 	private AudioSource jumpSoundSource;
 	private RectangleMover recMover;
 	private bool isFirstJump = true;
@@ -39,7 +39,7 @@ public class Player : MonoBehaviour {
 		this.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite> ("Sprites/Player/" + Utilities.GetCurrentEquipped ());
 
 		jumpSoundSource = GetComponent<AudioSource>();
-		rigidbd = GetComponent<Rigidbody2D>();
+		rigidBody = GetComponent<Rigidbody2D>();
 
 		// Play waits for the first tap. The body turns non-kinematic only then.
 		GameConfig.GameStateManager.currentGameState= GameConfig.GameStateManager.GameState.FirstJump;
@@ -50,7 +50,7 @@ public class Player : MonoBehaviour {
 		if (Input.GetMouseButtonDown(0) && GameConfig.GameStateManager.currentGameState == GameConfig.GameStateManager.GameState.Alive) {
 
 			if (!canJump) {
-				rigidbd.isKinematic = true;
+				rigidBody.isKinematic = true;
 				GetComponent<Rigidbody2D>().isKinematic = true;
 				GameConfig.GameStateManager.currentGameState = GameConfig.GameStateManager.GameState.Dead;
 
@@ -71,11 +71,11 @@ public class Player : MonoBehaviour {
 				scoreManager.IncreaseScore();
 			}
 		} else if (GameConfig.GameStateManager.currentGameState == GameConfig.GameStateManager.GameState.Dead) {
-			rigidbd.isKinematic = true;
+			rigidBody.isKinematic = true;
 			GetComponent<Rigidbody2D>().isKinematic = true;
 		} else if (Input.GetMouseButtonDown (0) && GameConfig.GameStateManager.currentGameState == GameConfig.GameStateManager.GameState.FirstJump) {
 			GameConfig.GameStateManager.currentGameState = GameConfig.GameStateManager.GameState.Alive;
-			rigidbd.isKinematic = false;
+			rigidBody.isKinematic = false;
 
 			Jump();
 			canJump = false;
@@ -86,10 +86,10 @@ public class Player : MonoBehaviour {
 		SetForce();
 		
 		// Clearing motion first makes every jump the same regardless of fall speed.
-		rigidbd.velocity  = Vector2.zero;
-		rigidbd.angularVelocity = 0.0f;
+		rigidBody.velocity  = Vector2.zero;
+		rigidBody.angularVelocity = 0.0f;
 		
-		rigidbd.AddForce(jumpForce);
+		rigidBody.AddForce(jumpForce);
 		
 		// Play the jump sound.
 		if (GameManager.instance.musicEnabled) {
@@ -102,7 +102,7 @@ public class Player : MonoBehaviour {
 	/// 10).
 	/// </summary>
 	void SetForce() {
-		if (rigidbd.position.x > 0.0f) {
+		if (rigidBody.position.x > 0.0f) {
 			if (jumpForce.x > 0.0f) {	
 				jumpForce.x = - jumpForce.x;
 			}
