@@ -151,20 +151,20 @@ public class MainMenuManager : MonoBehaviour {
 	}
 
 	public void OnShadows () {
-		SetPlayerPrefs(GameConfig.ConfigStrings.ShadowsEnabled);
+		SetPlayerPrefs(GameConfig.ConfigStrings.ShadowsEnabled, 0);
 	}
 
 	public void OnSmoke () {
-		SetPlayerPrefs (GameConfig.ConfigStrings.SmokeEnabled);
+		SetPlayerPrefs (GameConfig.ConfigStrings.SmokeEnabled, 1);
 	}
 
 	public void OnMusic () {
-		SetPlayerPrefs (GameConfig.ConfigStrings.MusicEnabled);
+		SetPlayerPrefs (GameConfig.ConfigStrings.MusicEnabled, 1);
 	}
 
-	private void SetPlayerPrefs (string configName) {
-		// A missing key counts as its default here: shadows off, smoke and music on.
-		if (PlayerPrefs.GetInt(configName, configName == GameConfig.ConfigStrings.ShadowsEnabled ? 0 : 1) == 1) {
+	private void SetPlayerPrefs (string configName, int defaultValue) {
+		// A missing key counts as the caller's default: shadows off, smoke and music on.
+		if (PlayerPrefs.GetInt(configName, defaultValue) == 1) {
 			PlayerPrefs.SetInt(configName, 0);
 		} else {
 			PlayerPrefs.SetInt(configName, 1);
